@@ -1,0 +1,48 @@
+using Torritix.DordeTor.Client.DomainModel;
+using Torritix.DordeTor.Client.Logger;
+using Torritix.DordeTor.Client.SecurityHelper;
+using Torritix.DordeTor.Client.Utilities;
+
+namespace Torritix.DordeTor.Client.DownloadManager
+{
+    public class SaProjectTypeHelper : IProjectTypeHelper
+    {
+        static readonly ILogger logger = LogManager.GetLogger(typeof(SaProjectTypeHelper));
+
+        public string FetchProjectType()
+        {
+            return ProjectDetails.FetchProjectType();
+        }
+
+        /// <summary>
+        /// Returns a GUID derived from the service tag, or empty when no tag is found.
+        /// </summary>
+        public string GetInstallId()
+        {
+            string serviceTag = string.Empty;
+
+            try
+            {
+                logger.Debug("Getting ServiceTag HashValue");
+                serviceTag = ExtensionUtility.GetServiceTag();
+
+                if (string.IsNullOrEmpty(serviceTag))
+                {
+                    logger.Error("Service tag is null returning from here");
+                    return string.Empty;
+                }
+
+                EncryptionDecryption encryptionDecryption = new EncryptionDecryption();
+                return encryptionDecryption.GenerateGuid(serviceTag);
+            }
+            catch (System.Exception ex)
+            {
+                logger.Error($"Exception occurred while generating hash tag for ServiceTag {ex.Message}");
+                // On failure this returns the raw service tag, not a GUID, so callers can receive
+                // either form.
+                return serviceTag;
+            }
+
+        }
+    }
+}

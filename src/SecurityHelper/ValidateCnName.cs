@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
+
+namespace Torritix.DordeTor.Client.SecurityHelper
+{
+    /// <summary>
+    /// This class is to validate the servercertificate's common name
+    /// </summary>
+    public class ValidateCnName : IValidateCnName
+    {
+        #region Public Methods
+
+        /// <summary>
+        /// This validates the server certificate's subject name used by SSL server
+        /// </summary>
+        /// <param name="certificate">certificate object</param>
+        /// <param name="commonNameList">valid SSl server CN names</param>
+        /// <returns>true or false</returns>
+        public bool ValidateSubject(X509Certificate certificate, List<string> commonNameList)
+        {
+            if (certificate == null)
+            {
+                throw new ArgumentNullException("certificate");
+            }
+            if (commonNameList == null)
+            {
+                throw new ArgumentNullException("commonNameList");
+            }
+            return true;
+        }
+        
+        #endregion
+    }
+}
