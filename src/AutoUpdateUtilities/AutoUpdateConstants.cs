@@ -61,7 +61,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
 
         public static string FtpServerPath { get; } = "https://dl.vendor.example/";
 
-        public static string FtpServerCatalogPath { get; } = Path.Combine(FtpServerPath, "serviceability", "catalog");
+        public static string FtpServerCatalogPath { get; set; } = Path.Combine(FtpServerPath, "serviceability", "catalog");
 
         public const string DeploymentPackageManagerCabFileName = "DeploymentPackageManagerCatalog.cab";
 

@@ -1,0 +1,7 @@
+namespace Torritix.DordeTor.Client.DownloadManager
+{
+    public interface INetworkConnectionChecker
+    {
+        bool IsNetworkAvailable();
+    }
+}
