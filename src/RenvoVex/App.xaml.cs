@@ -3,7 +3,7 @@ using Torritix.DordeTor.Client.Logger;
 using Torritix.DordeTor.Client.RenvoVex.DependencyConfiguration;
 using Torritix.DordeTor.Client.RenvoVex.Utility;
 using Torritix.DordeTor.Client.RenvoVex.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;

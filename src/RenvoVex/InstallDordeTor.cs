@@ -129,7 +129,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
         private bool IsCommercialInstalled()
         {
             string agentRegistryPath = "SOFTWARE\\Torritix\\DordeTorAgent";
-            string commercialRegistryPath = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\DordeTor";
+            string commercialRegistryPath = "SOFTWARE\\Torritix\\DordeTor";
             string businessClientRegistryPath = "SOFTWARE\\Torritix\\DordeTorBusinessClient";
             string proManageRegistryPath = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\DordeTor ProManage";
             string version = string.Empty;

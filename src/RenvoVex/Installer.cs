@@ -1,11 +1,12 @@
 using Torritix.DordeTor.Client.AutoUpdateUtilities;
+using Torritix.DordeTor.Client.DomainModel;
 using Torritix.DordeTor.Client.Logger;
 using Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper;
 using Torritix.DordeTor.Client.RenvoVex.FileUpload;
 using Torritix.DordeTor.Client.RenvoVex.Utility;
 using Torritix.DordeTor.Client.Utilities;
 using Torritix.DordeTor.Client.Utilities.Contracts;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +86,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
         {
             if (ExitCodeReturned == ExitCode.DordeTorAgentHigherVersionNotAvailable)
             {
-                if (InstallerConstants.ProcessArgs == ProcessArgument.esupport)
+                if (InstallerConstants.ProcessArgs == EProcessArgument.esupport)
                 {
                     InstallerUtility.GenerateEulaKeyForESupport();
                     if (InstallerUtility.CheckIfSAUIIsVisible())
@@ -168,7 +169,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
                     {
                         // A disabled service is switched to Automatic only for these two
                         // arguments. Other arguments leave it disabled and unstarted.
-                        if (InstallerConstants.ProcessArgs == ProcessArgument.noargument || InstallerConstants.ProcessArgs == ProcessArgument.esupport) //changing the startup type to automatic in case it is disabled in registry and no argument is passed in the command line
+                        if (InstallerConstants.ProcessArgs == EProcessArgument.noargument || InstallerConstants.ProcessArgs == EProcessArgument.esupport) //changing the startup type to automatic in case it is disabled in registry and no argument is passed in the command line
                         {
                             using (var classInstance = new ManagementObject(string.Format("Win32_Service.Name=\"{0}\"", serviceName)))
                             {

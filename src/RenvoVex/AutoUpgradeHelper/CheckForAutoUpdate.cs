@@ -11,7 +11,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
     using Torritix.DordeTor.Client.RenvoVex.Utility;
     using Torritix.DordeTor.Client.Utilities;
     using Torritix.DordeTor.Client.Utilities.Contracts;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// CheckforAutoUpdate Class with methods to check and process Auto Update

@@ -4,6 +4,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
     using System.Runtime.InteropServices;
     using System.IO;
     using System.IO.Pipes;
+    using Torritix.DordeTor.Client.DomainModel;
     using Torritix.DordeTor.Client.Logger;
     using System.Reflection;
     using Torritix.DordeTor.Client.RenvoVex.Utility;

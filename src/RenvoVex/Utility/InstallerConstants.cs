@@ -22,7 +22,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
         public const string DotNetDesktopArm64RegistryPath = "SOFTWARE\\WOW6432Node\\dotnet\\Setup\\InstalledVersions\\arm64\\sharedfx\\Microsoft.WindowsDesktop.App";
         public const string Release = nameof(Release);
         public static Proxy ManualProxy { get; set; }
-        public static ProcessArgument ProcessArgs { get; set; } = ProcessArgument.noargument;
+        public static EProcessArgument ProcessArgs { get; set; } = EProcessArgument.noargument;
         public static Platform CurrentPlatform { get; set; } = Platform.dsc;
         public static string FtpServerPath { get; set; } = "https://downloads.vendor.example/serviceability/catalog";
         public static bool IsRestartRequired { get; set; } = false;

@@ -1,10 +1,9 @@
 using Torritix.DordeTor.Client.DomainModel;
-using Torritix.DordeTor.Client.DomainModel.UtilityClasses;
 using Torritix.DordeTor.Client.Logger;
 using Torritix.DordeTor.Client.SecurityHelper;
 using Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient;
 using Torritix.DordeTor.Client.Utilities;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -312,7 +311,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private void CommunicateWithPreReqInstaller(Process process)
         {
-            if (!process.ProcessName.ToLowerInvariant().Contains("prereqinstaller"))
+            if (!process.StartInfo.FileName.ToLowerInvariant().Contains("prereqinstaller"))
             {
                 return;
             }

@@ -1,4 +1,4 @@
-using Torritix.DordeTor.Client.Enums;
+using Torritix.DordeTor.Client.DomainModel;
 using Torritix.DordeTor.Client.Logger;
 using Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient;
 using Torritix.DordeTor.Client.Utilities;

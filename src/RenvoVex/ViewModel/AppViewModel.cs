@@ -1,3 +1,5 @@
+using Torritix.DordeTor.Client.AutoUpdateUtilities;
+using Torritix.DordeTor.Client.DomainModel;
 using Torritix.DordeTor.Client.Logger;
 using Torritix.DordeTor.Client.RenvoVex.Utility;
 using System;
@@ -36,7 +38,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
                 {
                     // If parsing fails, processArg is the enum's default value and is still
                     // stored. The result of TryParse is thrown away on purpose.
-                    _ = Enum.TryParse(args?[0].ToLowerInvariant(), out ProcessArgument processArg);
+                    _ = Enum.TryParse(args?[0].ToLowerInvariant(), out EProcessArgument processArg);
                     InstallerConstants.ProcessArgs = processArg;
 
                     Logger.Info($"Process Arguments : {processArg}");
@@ -44,9 +46,9 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
 
                 // Any argument other than showui, noargument or esupport leaves early with the UI
                 // hidden. In that case the language and the FTP server path are never set.
-                if (InstallerConstants.ProcessArgs != ProcessArgument.showui &&
-                    InstallerConstants.ProcessArgs != ProcessArgument.noargument &&
-                    InstallerConstants.ProcessArgs != ProcessArgument.esupport)
+                if (InstallerConstants.ProcessArgs != EProcessArgument.showui &&
+                    InstallerConstants.ProcessArgs != EProcessArgument.noargument &&
+                    InstallerConstants.ProcessArgs != EProcessArgument.esupport)
                 {
                     //Hide UI while MSI is run from UI
                     InstallerConstants.IsUIVisible = false;
@@ -59,7 +61,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
                 SetLanguage();
 
                 //Read the config data
-                InstallerConstants.FtpServerPath = _configurationWrapper.GetValue("FTPServer");
+                InstallerConstants.FtpServerPath = AutoUpdateConstants.FtpServerCatalogPath = _configurationWrapper.GetValue("FTPServer");
                 return true;
             }
             catch (Exception ex)

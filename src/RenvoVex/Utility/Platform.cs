@@ -1,0 +1,13 @@
+namespace Torritix.DordeTor.Client.RenvoVex.Utility
+{
+    /// <summary>
+    /// Brand of the machine, which picks the style dictionary.
+    /// </summary>
+    public enum Platform
+    {
+        dsc,
+        Torritix = dsc,
+        aa,
+        Alienware = aa
+    }
+}
