@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Windows.Input;
 using Torritix.DordeTor.Client.Logger;
 using Torritix.DordeTor.Client.RenvoVex.Utility;
 
@@ -24,6 +25,12 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
         public ProgressViewModel(IInstallerUtility installerUtility)
         {
             _installerUtility = installerUtility;
+            ButtonClickCommand = new ClickCommand(parameter => ProgressWindowClick?.Invoke((ButtonClickType)Enum.Parse(typeof(ButtonClickType), parameter.ToString())));
+            ProxyNextCommand = new ClickCommand(parameter =>
+            {
+                IsProxyEntered = true;
+                ProgressWindowClick?.Invoke(ButtonClickType.Retry);
+            });
         }
 
         /// <summary>
@@ -46,6 +53,17 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
         public static event ProgressWindowClickHandler ProgressWindowClick;
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Command of the window's buttons; its parameter names the ButtonClickType.
+        /// </summary>
+        public ICommand ButtonClickCommand { get; }
+
+        /// <summary>
+        /// Command of the proxy form's Next button: the proxy is entered, and the download is
+        /// tried again.
+        /// </summary>
+        public ICommand ProxyNextCommand { get; }
 
         public string ProgressHeader
         {
@@ -85,6 +103,26 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        private sealed class ClickCommand : ICommand
+        {
+            private readonly Action<object> _execute;
+
+            public ClickCommand(Action<object> execute)
+            {
+                _execute = execute;
+            }
+
+            public event EventHandler CanExecuteChanged
+            {
+                add { }
+                remove { }
+            }
+
+            public bool CanExecute(object parameter) => true;
+
+            public void Execute(object parameter) => _execute(parameter);
         }
     }
 }
