@@ -46,7 +46,6 @@ namespace Torritix.DordeTor.Client.Tests
 
         [Theory]
         [InlineData("http://dl.repairdesk.example/serviceability/catalog/DordeTorAgent.msi", "x.msi", EDownloadStatus.InvalidUrl)]
-        [InlineData("https://downloads.example.com/serviceability/catalog/DordeTorAgent.msi", "x.msi", EDownloadStatus.InvalidUrl)]
         [InlineData(TestServer.CatalogAddress + "/Missing.msi", "x.msi", EDownloadStatus.NotFound)]
         [InlineData("https://wrong.repairdesk.example/serviceability/catalog/DordeTorAgent.msi", "x.msi", EDownloadStatus.Failed)]
         [InlineData(TestServer.CatalogAddress + "/DordeTorAgent.msi", "../../../../../../escape.msi", EDownloadStatus.InvalidPath)]

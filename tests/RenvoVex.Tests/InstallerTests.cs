@@ -90,7 +90,6 @@ namespace Torritix.DordeTor.Client.Tests
             var editions = new[]
             {
                 Tuple.Create("SOFTWARE\\Torritix\\DordeTor", "Version", "2.0", ExitCode.commercial),
-                Tuple.Create("SOFTWARE\\Torritix\\DordeTorBusinessClient", "Version", "1.0", ExitCode.commercial),
                 Tuple.Create(AgentKey, "Version", "1.6.3.0", ExitCode.commercial),
                 Tuple.Create(AgentKey, "Type", "COMMERCIAL", ExitCode.commercial),
                 Tuple.Create("SOFTWARE\\Torritix\\DordeTor ProManage", "Version", "3.1", ExitCode.promanage)

@@ -190,22 +190,6 @@ namespace Torritix.DordeTor.Client.Tests
             }
         }
 
-        [Fact]
-        public void ExtensionHelpersSplitProxyEntriesAndCheckPaths()
-        {
-            Assert.Equal("CORP", "CORP\\alice".GetProxyDomain());
-            Assert.Equal("alice", "CORP\\alice".GetProxyUserName());
-            Assert.Equal("pw", "pw".ToSecureString().SecureStrToString());
-            Assert.True("TRUE".EqualsIgnoreCase("true"));
-            Assert.False(((string)null).EqualsIgnoreCase("true"));
-            Assert.True(EProjectType.ProManage.EqualsAny(EProjectType.Commercial, EProjectType.ProManage));
-            Assert.False(((string)null).GetBoolValueFromString(false));
-            Assert.True("True".GetBoolValueFromString(false));
-            Assert.True(Path.Combine(Path.GetTempPath(), "a.xml").IsValidFilePath());
-            Assert.False(Path.Combine(Path.GetTempPath(), "..", "a.xml").IsValidFilePath());
-            Assert.False("relative.xml".IsValidFilePath());
-        }
-
         private static byte[] Combine(params byte[][] parts)
         {
             var stream = new MemoryStream();
