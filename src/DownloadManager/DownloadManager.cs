@@ -58,7 +58,7 @@ namespace Torritix.DordeTor.Client.DownloadManager
 
         private async Task DownloadAsync(string url, EBaseLocation baseLocation, string outputFile, WebProxy proxy, CancellationToken cancellationToken)
         {
-            var progress = new ProgressEventArgs { Status = EDownloadStatus.Failed };
+            var progress = new ProgressEventArgs();
             try
             {
                 if (!_certificateUtility.IsValidUrl(url))

@@ -66,10 +66,9 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
         public bool DownloadDordeTorAgent(string downloadPathUrl)
         {
             bool isMsp = IsPatch(downloadPathUrl);
-            string outputFile = Path.Combine(DownloadManagerConstant.RandomGuidString, Path.GetFileName(new Uri(downloadPathUrl).LocalPath));
             Logger.Info("Downloading " + downloadPathUrl);
             OnDownload?.Invoke(true);
-            bool isDownloaded = AutoUpdate.DownloadFile(downloadPathUrl, outputFile, EBaseLocation.Temp, InstallerConstants.ManualProxy);
+            bool isDownloaded = DownloadToTempFolder(downloadPathUrl, Path.GetFileName(new Uri(downloadPathUrl).LocalPath), out string downloadPath);
             if (isDownloaded)
             {
                 OnProgress?.Invoke(100);
@@ -82,7 +81,6 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
                 return false;
             }
 
-            DownloadManagerUtility.ValidateDownloadPath(EBaseLocation.Temp, outputFile, out string downloadPath);
             DownloadApplicationPath = downloadPath;
             if (!DownloadManagerUtility.ValidateDownloadedFile(CertificateUtility, null, downloadPath))
             {
@@ -155,14 +153,12 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
             }
 
             InstallerConstants.IsFrameWorkInstalled = false;
-            string outputFile = Path.Combine(DownloadManagerConstant.RandomGuidString, PreReqInstallerFileName);
-            if (!AutoUpdate.DownloadFile(Path.Combine(FtpServerCatalogPath, PreReqInstallerFileName), outputFile, EBaseLocation.Temp, InstallerConstants.ManualProxy))
+            if (!DownloadToTempFolder(Path.Combine(FtpServerCatalogPath, PreReqInstallerFileName), PreReqInstallerFileName, out string installerPath))
             {
                 ExitCodeReturned = ExitCode.frameworkdownloadfailed;
                 return false;
             }
 
-            DownloadManagerUtility.ValidateDownloadPath(EBaseLocation.Temp, outputFile, out string installerPath);
             if (!DownloadManagerUtility.ValidateDownloadedFile(CertificateUtility, null, installerPath))
             {
                 ExitCodeReturned = ExitCode.frameworkvalidationfailed;
@@ -184,6 +180,17 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
 
             InstallerConstants.IsFrameWorkInstalled = true;
             return true;
+        }
+
+        /// <summary>
+        /// Downloads url with the user's proxy into the temp download folder, where path names the
+        /// file.
+        /// </summary>
+        private bool DownloadToTempFolder(string url, string fileName, out string path)
+        {
+            string outputFile = Path.Combine(DownloadManagerConstant.RandomGuidString, fileName);
+            DownloadManagerUtility.ValidateDownloadPath(EBaseLocation.Temp, outputFile, out path);
+            return AutoUpdate.DownloadFile(url, outputFile, EBaseLocation.Temp, InstallerConstants.ManualProxy);
         }
 
         /// <summary>
