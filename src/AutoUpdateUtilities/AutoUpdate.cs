@@ -175,10 +175,11 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                 if (CompareVersionsAndCheckIfUpgradeIsRequired(installedVersionInformation, catalogVersionInformation))
                 {
                     // A product with no DependsOn conditions is accepted as soon as its version is
-                    // higher.
+                    // higher, and the exit code says success.
                     if (softwareProduct.DependsOn is null)
                     {
                         canInstall = true;
+                        AutoUpdateConstants.ExitCodeReturned = AutoUpdateConstants.ExitCode.success;
                         AutoUpdateConstants.ProductToBeInstalled = softwareProduct;
                         break;
                     }
@@ -481,7 +482,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                     // stays null.
                     if (cabFile[0] == AutoUpdateConstants.DordeTorAgentCatalogFile)
                     {
-                        url = AutoUpdateConstants.FtpServerCatalogPath;
+                        url = AutoUpdateConstants.FtpServerDownloadPath;
                     }
                     else if (cabFile[0] == AutoUpdateConstants.DordeTorDriverModelCatalogFile)
                     {

@@ -56,6 +56,7 @@ namespace Torritix.DordeTor.Client.Tests
             productArray = new[] { Product("4.1.0.0"), Product("4.3.0.0"), Product("4.4.0.0") };
             Assert.True(_autoUpdate.CheckAndGetAvailableProduct("4.2.0.0", "Consumer", "4.2.0.0"));
             Assert.Same(productArray[1], ProductToBeInstalled);
+            Assert.Equal(ExitCode.success, ExitCodeReturned);
 
             productArray = new[] { Product("4.2.0.0") };
             Assert.False(_autoUpdate.CheckAndGetAvailableProduct("4.2.0.0", "Consumer", "4.2.0.0"));
@@ -185,6 +186,8 @@ namespace Torritix.DordeTor.Client.Tests
 
             Assert.True(_autoUpdate.DownloadFeatureElevationCabFiles(new List<List<string>> { new List<string> { DordeTorDriverModelCatalogFile } }, proxy));
             Assert.True(File.Exists(Path.Combine(programData, "Downloads", "DordeTorAgentConfiguration.xml")));
+            Assert.True(_autoUpdate.DownloadFeatureElevationCabFiles(new List<List<string>> { new List<string> { DordeTorAgentCatalogFile } }, proxy));
+            Assert.True(File.Exists(Path.Combine(programData, "Downloads", "DordeTorAgentCatalog.xml")));
 
             Assert.True(_autoUpdate.DownloadFile(TestServer.CatalogAddress + "/DordeTorAgent.msi", Path.Combine("Agent", "DordeTorAgent.msi"), EBaseLocation.ProgramData, proxy));
             Assert.True(File.Exists(Path.Combine(programData, "Agent", "DordeTorAgent.msi")));
