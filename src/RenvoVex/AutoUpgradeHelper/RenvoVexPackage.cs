@@ -11,6 +11,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
     using Torritix.DordeTor.Client.Logger;
     using Torritix.DordeTor.Client.RenvoVex.Utility;
     using Torritix.DordeTor.Client.SecurityHelper;
+    using Torritix.DordeTor.Client.Utilities;
     using Torritix.DordeTor.Client.Utilities.Contracts;
     using Unity;
     using static Torritix.DordeTor.Client.AutoUpdateUtilities.AutoUpdateConstants;
@@ -98,7 +99,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
         public bool ValidateDordeTorAgentFileHash()
         {
             string fileHash = AutoUpdate.GetFileHash();
-            bool isValid = !string.IsNullOrEmpty(fileHash) && string.Equals(fileHash, ProductToBeInstalled?.Hash, StringComparison.OrdinalIgnoreCase);
+            bool isValid = !string.IsNullOrEmpty(fileHash) && fileHash.EqualsIgnoreCase(ProductToBeInstalled?.Hash);
             if (!isValid)
             {
                 Logger.Error("The package's hash does not match the catalog's");
@@ -208,7 +209,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
 
         private static bool IsPatch(string path)
         {
-            return string.Equals(Path.GetExtension(path), ".msp", StringComparison.OrdinalIgnoreCase);
+            return Path.GetExtension(path).EqualsIgnoreCase(".msp");
         }
     }
 }
