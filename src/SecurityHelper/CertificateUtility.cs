@@ -30,6 +30,7 @@ namespace Torritix.DordeTor.Client.SecurityHelper
         /// </summary>        
         const int WTD_UI_NONE = 2;
         const int WTD_REVOKE_NONE = 0;
+        const int WTD_REVOKE_WHOLECHAIN = 1;
         //the file for which the trust is checked
         const int WTD_CHOICE_FILE = 1;
 
@@ -211,11 +212,11 @@ namespace Torritix.DordeTor.Client.SecurityHelper
 
                 winTrustStructure = new WINTRUST_DATA();
                 winTrustStructure.cbStruct = Marshal.SizeOf(typeof(WINTRUST_DATA));
-                // No UI keeps the check silent during install. WTD_REVOKE_NONE means the signer's
-                // revocation status is not checked.
+                // No UI keeps the check silent during install. WTD_REVOKE_WHOLECHAIN checks the
+                // revocation status of every certificate in the signer's chain.
                 winTrustStructure.dwUIChoice = WTD_UI_NONE;
                 winTrustStructure.dwUnionChoice = WTD_CHOICE_FILE;
-                winTrustStructure.fdwRevocationChecks = WTD_REVOKE_NONE;
+                winTrustStructure.fdwRevocationChecks = WTD_REVOKE_WHOLECHAIN;
 
                 // point it at our file
                 winTrustStructure.pFile = Marshal.AllocHGlobal(fileInformation.cbStruct);

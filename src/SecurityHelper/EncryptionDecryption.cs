@@ -295,7 +295,7 @@ namespace Torritix.DordeTor.Client.SecurityHelper
             }
 
             byte[] tableHash = Encoding.UTF8.GetBytes(value);
-            return BitConverter.ToString(CalculatedHash(tableHash), 0, tableHash.Length + 1);
+            return BitConverter.ToString(CalculatedHash(tableHash), 0, Math.Min(tableHash.Length + 1, SHA256HashLength));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Torritix.DordeTor.Client.SecurityHelper
@@ -27,7 +28,10 @@ namespace Torritix.DordeTor.Client.SecurityHelper
             {
                 throw new ArgumentNullException("commonNameList");
             }
-            return true;
+            // Each CN entry of the subject is matched by suffix, ignoring case, as the caller
+            // matches the simple name.
+            return certificate.Subject.Split(',').Select(part => part.Trim()).Any(part => part.StartsWith("CN=", StringComparison.OrdinalIgnoreCase)
+                && commonNameList.Any(name => part.Substring(3).EndsWith(name, StringComparison.InvariantCultureIgnoreCase)));
         }
         
         #endregion

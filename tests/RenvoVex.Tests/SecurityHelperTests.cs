@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Net.Security;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Torritix.DordeTor.Client.SecurityHelper;
 using Xunit;
@@ -50,6 +52,7 @@ namespace Torritix.DordeTor.Client.Tests
             Assert.Equal(guid, encryption.GenerateGuid("ABC1234"));
             Assert.NotEqual(guid, encryption.GenerateGuid("XYZ9876"));
             Assert.Equal(8 * 3 - 1, guid.Length);
+            Assert.Equal(32 * 3 - 1, encryption.GenerateGuid(new string('A', 40)).Length);
             Assert.Equal(string.Empty, encryption.GenerateGuid(" "));
         }
 
@@ -111,6 +114,16 @@ namespace Torritix.DordeTor.Client.Tests
             {
                 TestEnvironment.UseBuild("DEV");
             }
+        }
+
+        [Fact]
+        public void ServerCertificateNeedsAnAllowedName()
+        {
+            _ = TestServer.Instance;
+            var certificateUtility = new CertificateUtility();
+
+            Assert.True(certificateUtility.ValidateUrlCertificate(new X509Certificate2(Path.Combine(TestServer.DataFolder, "server.pfx"), string.Empty), SslPolicyErrors.None));
+            Assert.False(certificateUtility.ValidateUrlCertificate(new X509Certificate2(Path.Combine(TestServer.DataFolder, "ca.crt")), SslPolicyErrors.None));
         }
 
         [Fact]
