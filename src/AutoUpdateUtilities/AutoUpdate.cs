@@ -174,21 +174,13 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
 
                 if (CompareVersionsAndCheckIfUpgradeIsRequired(installedVersionInformation, catalogVersionInformation))
                 {
-                    // A product with no DependsOn conditions is accepted as soon as its version is
-                    // higher, and the exit code says success.
-                    if (softwareProduct.DependsOn is null)
-                    {
-                        canInstall = true;
-                        AutoUpdateConstants.ExitCodeReturned = AutoUpdateConstants.ExitCode.success;
-                        AutoUpdateConstants.ProductToBeInstalled = softwareProduct;
-                        break;
-                    }
-
                     // This is recorded before the condition check, so it holds the value from the
                     // last product examined, even one that was rejected.
                     AutoUpdateConstants.IsMspBeingDownloaded = softwareProduct.DownloadPathURL.Contains(".msp");
 
-                    canInstall = CheckCanProductBeInstalled(softwareProduct.DependsOn.ToList(), PropertyValue);
+                    // A product with no DependsOn conditions is accepted as soon as its version is
+                    // higher.
+                    canInstall = softwareProduct.DependsOn is null || CheckCanProductBeInstalled(softwareProduct.DependsOn.ToList(), PropertyValue);
                 }
                 else
                 {
@@ -302,10 +294,11 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
             }
             else
             {
-                ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(categoryQuery.ToString());
+                using ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(categoryQuery.ToString());
+                using ManagementObjectCollection managementObjects = managementObjectSearcher.Get();
                 // When there are several WMI results, the last one wins. When there are none, the
                 // value stays empty.
-                foreach (ManagementObject managementObject in managementObjectSearcher.Get())
+                foreach (ManagementObject managementObject in managementObjects)
                 {
                     queriedValue = Convert.ToString(managementObject[categoryProperty]);
                 }
@@ -471,6 +464,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
             try
             {
                 string url = null;
+                bool isDownloaded = false;
                 var proxyAddr = ProxyUtility.ConvertProxyToWebProxy(proxy);
 
                 string localDownloadCabFilePath = Path.Combine(DownloadManagerConstant.DordeTorProgramDataDirectory, @"Downloads", "Config");
@@ -478,8 +472,8 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
 
                 foreach (var cabFile in cabFiles)
                 {
-                    // If several entries match, the last match sets the url. If none match, url
-                    // stays null.
+                    // Each known entry is downloaded and extracted in turn. Unknown entries are
+                    // skipped, and with no known entry the result is false.
                     if (cabFile[0] == AutoUpdateConstants.DordeTorAgentCatalogFile)
                     {
                         url = AutoUpdateConstants.FtpServerDownloadPath;
@@ -488,13 +482,23 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                     {
                         url = AutoUpdateConstants.FtpServerCabDownloadPath;
                     }
+                    else
+                    {
+                        continue;
+                    }
+
+                    Logger.Info("Download url for feature elevation : " + url);
+                    // The local path is the Config folder itself. Extraction uses its parent folder,
+                    // Downloads.
+                    isDownloaded = AutoUpdateWrapper.DownLoad(url, EBaseLocation.ProgramData, localDownloadCabFilePath, proxyAddr, _certificateUtility) &&
+                        DeCompressCabFile(localDownloadCabFilePath, Path.GetDirectoryName(localDownloadCabFilePath));
+                    if (!isDownloaded)
+                    {
+                        break;
+                    }
                 }
-              
-                Logger.Info("Download url for feature elevation : " + url);
-                // The local path is the Config folder itself. Extraction uses its parent folder,
-                // Downloads.
-                return AutoUpdateWrapper.DownLoad(url, EBaseLocation.ProgramData, localDownloadCabFilePath, proxyAddr, _certificateUtility) && 
-                    DeCompressCabFile(localDownloadCabFilePath, Path.GetDirectoryName(localDownloadCabFilePath));
+
+                return isDownloaded;
             }
             catch (Exception ex)
             {

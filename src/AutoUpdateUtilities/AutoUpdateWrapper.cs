@@ -80,7 +80,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                 bool success = false;
                 // The download completes on a callback, so this event turns it into a blocking
                 // call for the caller.
-                AutoResetEvent autoResetEventForCatalog = new AutoResetEvent(false);
+                using AutoResetEvent autoResetEventForCatalog = new AutoResetEvent(false);
 
                 downloadManager.DownloadCompleted += (object sender, ProgressEventArgs args) =>
                 {

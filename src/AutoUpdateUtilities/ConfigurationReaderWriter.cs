@@ -53,13 +53,19 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                         continue;
 
                     // Deserialization runs while the mutex is held, so a writer cannot change the
-                    // file mid-read. An exception here leaves without ReleaseMutex.
-                    using (StreamReader reader = new StreamReader(File.OpenRead(configurationFilePath)))
+                    // file mid-read. The mutex is released even when an exception leaves.
+                    try
                     {
-                        XmlSerializer serializer = new XmlSerializer(typeof(DordeTorAgentConfiguration));
-                        DordeTorAgentConfiguration configuration = (DordeTorAgentConfiguration)serializer.Deserialize(reader);
+                        using (StreamReader reader = new StreamReader(File.OpenRead(configurationFilePath)))
+                        {
+                            XmlSerializer serializer = new XmlSerializer(typeof(DordeTorAgentConfiguration));
+                            DordeTorAgentConfiguration configuration = (DordeTorAgentConfiguration)serializer.Deserialize(reader);
+                            return configuration;
+                        }
+                    }
+                    finally
+                    {
                         configMutex.ReleaseMutex();
-                        return configuration;
                     }
                 }
 

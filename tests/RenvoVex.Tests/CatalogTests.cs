@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using Torritix.DordeTor.Client.AutoUpdateUtilities;
 using Torritix.DordeTor.Client.DomainModel;
 using Torritix.DordeTor.Client.DownloadManager;
@@ -57,6 +58,7 @@ namespace Torritix.DordeTor.Client.Tests
             Assert.True(_autoUpdate.CheckAndGetAvailableProduct("4.2.0.0", "Consumer", "4.2.0.0"));
             Assert.Same(productArray[1], ProductToBeInstalled);
             Assert.Equal(ExitCode.success, ExitCodeReturned);
+            Assert.Equal("4.3.0.0", DordeTorVersion);
 
             productArray = new[] { Product("4.2.0.0") };
             Assert.False(_autoUpdate.CheckAndGetAvailableProduct("4.2.0.0", "Consumer", "4.2.0.0"));
@@ -184,9 +186,8 @@ namespace Torritix.DordeTor.Client.Tests
             Assert.True(_autoUpdate.DownloadAddOnCabFile(proxy));
             Assert.True(File.Exists(Path.Combine(programData, "Agent", "Downloads", "Notification", "AddOns", DordeTorAddOnCab)));
 
-            Assert.True(_autoUpdate.DownloadFeatureElevationCabFiles(new List<List<string>> { new List<string> { DordeTorDriverModelCatalogFile } }, proxy));
+            Assert.True(_autoUpdate.DownloadFeatureElevationCabFiles(new List<List<string>> { new List<string> { DordeTorDriverModelCatalogFile }, new List<string> { DordeTorAgentCatalogFile } }, proxy));
             Assert.True(File.Exists(Path.Combine(programData, "Downloads", "DordeTorAgentConfiguration.xml")));
-            Assert.True(_autoUpdate.DownloadFeatureElevationCabFiles(new List<List<string>> { new List<string> { DordeTorAgentCatalogFile } }, proxy));
             Assert.True(File.Exists(Path.Combine(programData, "Downloads", "DordeTorAgentCatalog.xml")));
 
             Assert.True(_autoUpdate.DownloadFile(TestServer.CatalogAddress + "/DordeTorAgent.msi", Path.Combine("Agent", "DordeTorAgent.msi"), EBaseLocation.ProgramData, proxy));
@@ -205,8 +206,14 @@ namespace Torritix.DordeTor.Client.Tests
             Assert.Null(reader.Read(folder));
             Assert.True(Directory.Exists(folder));
 
+            File.WriteAllText(Path.Combine(folder, ConfigurationFileName), "<DordeTorAgentConfiguration");
+            Assert.ThrowsAny<InvalidOperationException>(() => reader.Read(folder));
+
+            // The failed read leaves the lock free, so another thread reads at once.
             File.WriteAllText(Path.Combine(folder, ConfigurationFileName), "<DordeTorAgentConfiguration><Setting>1</Setting></DordeTorAgentConfiguration>");
-            Assert.NotNull(reader.Read(folder));
+            Task<DordeTorAgentConfiguration> read = Task.Run(() => reader.Read(folder));
+            Assert.True(read.Wait(TimeSpan.FromSeconds(2)));
+            Assert.NotNull(read.Result);
         }
 
         private static SoftwareBundleProduct Product(string version, string url = TestServer.CatalogAddress + "/DordeTorAgent.msi")
