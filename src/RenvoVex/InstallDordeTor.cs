@@ -70,7 +70,6 @@ namespace Torritix.DordeTor.Client.RenvoVex
                     {                       
                         Logger.Info("Full Package has been Installed");
                         CheckForPatchUpdates();
-                        return;
                     }
                     else
                     {
@@ -149,8 +148,8 @@ namespace Torritix.DordeTor.Client.RenvoVex
             }
 
             // Any conflicting key that exists blocks install, whatever its contents.
-            RegistryKey commercialKey = _registryUtility.GetBaseRegistryValue().OpenSubKey(commercialRegistryPath);
-            RegistryKey businessClientKey = _registryUtility.GetBaseRegistryValue().OpenSubKey(businessClientRegistryPath);
+            using RegistryKey commercialKey = _registryUtility.GetBaseRegistryValue().OpenSubKey(commercialRegistryPath);
+            using RegistryKey businessClientKey = _registryUtility.GetBaseRegistryValue().OpenSubKey(businessClientRegistryPath);
             if (commercialKey != null || businessClientKey != null)
             {
                 Logger.Error("DordeTor Commercial Installed on the box");

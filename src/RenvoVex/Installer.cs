@@ -113,14 +113,14 @@ namespace Torritix.DordeTor.Client.RenvoVex
         {
             try
             {
-                ServiceController sc = new ServiceController("DordeTorAgent");
+                using ServiceController sc = new ServiceController("DordeTorAgent");
                 if (isEsupport)
                 {
                     TimeSpan timeout = TimeSpan.FromMilliseconds(10000);
                     if (sc.Status.Equals(ServiceControllerStatus.Running))
                     {
                         sc.Stop();
-                        sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                        WaitForServiceToStop(sc, timeout);
 
                     }
 
@@ -135,6 +135,22 @@ namespace Torritix.DordeTor.Client.RenvoVex
             catch (Exception ex)
             {
                 Logger.Error($"Error Occured while processing StartServiceIfRequired {ex.ToString()}");
+            }
+        }
+
+        /// <summary>
+        /// Waits for the service to stop. A stop that outlasts the timeout is logged, and the
+        /// caller goes on with the status the service has then.
+        /// </summary>
+        private void WaitForServiceToStop(ServiceController sc, TimeSpan timeout)
+        {
+            try
+            {
+                sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+            }
+            catch (System.ServiceProcess.TimeoutException)
+            {
+                Logger.Info("DordeTorAgent service is still stopping after " + timeout);
             }
         }
 
@@ -157,8 +173,9 @@ namespace Torritix.DordeTor.Client.RenvoVex
                 //Check if service start type is disabled and change to Automatic
                 try
                 {
-                    var searcher = new ManagementObjectSearcher(query);
-                    foreach (var o in searcher.Get().OfType<ManagementObject>())
+                    using var searcher = new ManagementObjectSearcher(query);
+                    using ManagementObjectCollection services = searcher.Get();
+                    foreach (var o in services.OfType<ManagementObject>())
                     {
                         if (o["StartMode"].ToString() == "Disabled")
                         {
@@ -240,12 +257,12 @@ namespace Torritix.DordeTor.Client.RenvoVex
         {
             try
             {
-                ServiceController sc = new ServiceController("DordeTorAgent");
+                using ServiceController sc = new ServiceController("DordeTorAgent");
                 TimeSpan timeout = TimeSpan.FromMilliseconds(60000);
                 if (sc.Status.Equals(ServiceControllerStatus.Running))
                 {
                     sc.Stop();
-                    sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                    WaitForServiceToStop(sc, timeout);
                 }
 
                 if (sc.Status.Equals(ServiceControllerStatus.Stopped) || sc.Status.Equals(ServiceControllerStatus.StopPending))

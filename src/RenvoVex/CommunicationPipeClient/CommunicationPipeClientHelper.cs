@@ -86,6 +86,9 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
             {
                 Logger.Info("Processing pipe client request started.");
 
+                // Reset before anything else so an unanswered or failed request returns the failed
+                // response, not the previous request's reply.
+                GetRecentResponse = _FAILDRESPONSE;
                 // Connect to the pipe or wait until the pipe is available.
                 PipeClient = new CommunicationPipeClient(certificateUtilityExtn, "SACCommunicationPipe");
                 PipeClient.OnMessageReceived += OnPipeClientMessageReceived;
@@ -98,9 +101,6 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
                     return _FAILDRESPONSE;
                 }
 
-                // Reset before sending so an unanswered request returns the failed response, not
-                // the previous request's reply.
-                GetRecentResponse = _FAILDRESPONSE;
                 // Created before the send, so a reply that lands before WaitOne leaves the event
                 // signalled and the wait returns at once. The wait below lasts at most 90 seconds
                 // (1 min 30 s), and whether it timed out is not checked.

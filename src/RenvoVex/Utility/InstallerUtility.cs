@@ -183,8 +183,8 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
             Dictionary<string, object> tempDict = new Dictionary<string, object>();
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem");
-                ManagementObjectCollection collection = searcher.Get();
+                using ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem");
+                using ManagementObjectCollection collection = searcher.Get();
                 if (collection != null && collection.Count > 0)
                 {
                     foreach (ManagementObject obj in collection)
@@ -226,9 +226,9 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
             }
 
             String actualOSVersion = "";
-            ManagementObjectSearcher osVersionCheck = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
+            using ManagementObjectSearcher osVersionCheck = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
 
-            ManagementObjectCollection collection = osVersionCheck.Get();
+            using ManagementObjectCollection collection = osVersionCheck.Get();
             if (collection.Count > 0)
             {
                 actualOSVersion = (string)collection?.Cast<ManagementBaseObject>().First()["Version"];

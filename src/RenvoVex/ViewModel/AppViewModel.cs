@@ -89,9 +89,8 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
 
             // Only "language-region" names get through: the language must be in the chosen list
             // and the lookup must pair it with that region. For "fr-CA" it takes "fr" and "CA",
-            // and "CA" is upper-cased when stored. A name with no '-' throws
-            // IndexOutOfRangeException, which SetInitialInformation catches and turns into false.
-            if (languagesList.Any(x => x.Equals(culture.Split('-')[0])) &&
+            // and "CA" is upper-cased when stored. A name with no '-' keeps the earlier values.
+            if (culture.Contains("-") && languagesList.Any(x => x.Equals(culture.Split('-')[0])) &&
                 InstallerConstants.DefaultCultureLookup.Where(x => x.Language.Equals(culture.Split('-')[0]) &&
                 x.Culture.Equals(culture.Split('-')[1])).Any())
             {
