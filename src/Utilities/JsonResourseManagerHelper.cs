@@ -8,19 +8,21 @@ namespace Torritix.DordeTor.Client.Utilities
     public static class JsonResourseManagerHelper
     {
         private static string currentSALanguage = "";
+        private static string currentFileName = "";
         private static string defaultSALanguage = "en-US";
         private static IDictionary<string, object> currentSALanguageData = new Dictionary<string, object>();
 
         public static IJsonResourceManager GetJsonResourseManager(string saLanguage, string filename)
         {
             // The cached data is reused only when the language matches ignoring case and is not
-            // empty; the file name is not part of the check.
-            if (!string.IsNullOrEmpty(saLanguage) && currentSALanguage.ToLowerInvariant() == saLanguage.ToLowerInvariant() && currentSALanguageData != null && currentSALanguageData.Count > 0)
+            // empty, and the file name is the same.
+            if (!string.IsNullOrEmpty(saLanguage) && currentSALanguage.ToLowerInvariant() == saLanguage.ToLowerInvariant() && currentFileName == filename && currentSALanguageData != null && currentSALanguageData.Count > 0)
             {
                 return new JsonResourceManager(currentSALanguageData);
             }
 
             currentSALanguage = string.IsNullOrEmpty(saLanguage) ? defaultSALanguage : saLanguage;
+            currentFileName = filename;
 
             string resourceFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", currentSALanguage, filename);
 

@@ -54,10 +54,10 @@ namespace Torritix.DordeTor.Client.Utilities
                     ms.Connect();
                     ObjectQuery oq = new ObjectQuery("SELECT * FROM MSSmBios_RawSMBiosTables");
 
-                    ManagementObjectSearcher mos = new ManagementObjectSearcher(ms, oq);                   
-                
+                    using ManagementObjectSearcher mos = new ManagementObjectSearcher(ms, oq);                   
+                    using ManagementObjectCollection tables = mos.Get();
 
-                foreach (ManagementBaseObject mbo in mos.Get())
+                foreach (ManagementBaseObject mbo in tables)
                 {                  
                     if (mbo["SMBiosData"] != null)
                     {
@@ -71,9 +71,8 @@ namespace Torritix.DordeTor.Client.Utilities
                     using (var reader = new BinaryReader(stream))
                     {
                         _structures = new List<SmBiosStructure>();
-                        // A MemoryStream stays readable at its end, so the loop stops on the
-                        // end-of-table type or when ReadByte throws past the end.
-                        while (reader.BaseStream.CanRead)
+                        // The loop stops on the end-of-table type or at the end of the table data.
+                        while (reader.BaseStream.Position < reader.BaseStream.Length)
                         {
                             SmBiosStructure structure = null;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -18,6 +19,12 @@ namespace Torritix.DordeTor.Client.Utilities
         private static readonly ILogger logger = LogManager.GetLogger(typeof(XmlExtensions));
 
         /// <summary>
+        /// Serializers made with extra types are not cached by the framework, so each is kept here
+        /// for its type.
+        /// </summary>
+        private static readonly ConcurrentDictionary<Type, XmlSerializer> serializers = new ConcurrentDictionary<Type, XmlSerializer>();
+
+        /// <summary>
         /// Convert Xml to inner object.
         /// </summary>
         /// <typeparam name="T">Type of inner object.</typeparam>
@@ -30,7 +37,7 @@ namespace Torritix.DordeTor.Client.Utilities
             try
             {
                 // Nested types of T are passed as extra types so they can be deserialized too.
-                XmlSerializer serializer = new XmlSerializer(typeof(T), typeof(T).GetNestedTypes());
+                XmlSerializer serializer = serializers.GetOrAdd(typeof(T), type => new XmlSerializer(type, type.GetNestedTypes()));
                 if (removeNamespaces)
                 {
                     // Namespace declarations are removed before deserializing so the elements can
@@ -128,9 +135,10 @@ namespace Torritix.DordeTor.Client.Utilities
                 I use a captured group () to extract the first position of the URL
             */
             var pattern = @"\sxmlns(:\w+)?='([^']+)'|\sxmlns(:\w+)?=\""([^\""]+)\""";
-            // Only xmlns attributes with or without a prefix are removed; prefixes on element
-            // names remain in place.
-            return Regex.Replace(xml, pattern, "", RegexOptions.Multiline | RegexOptions.IgnoreCase, TimeSpan.FromMinutes(1));
+            // xmlns attributes with or without a prefix are removed, and so are the prefixes on
+            // element names that they declared.
+            xml = Regex.Replace(xml, pattern, "", RegexOptions.Multiline | RegexOptions.IgnoreCase, TimeSpan.FromMinutes(1));
+            return Regex.Replace(xml, @"(</?)\w+:", "$1", RegexOptions.None, TimeSpan.FromMinutes(1));
         }
     }
 }

@@ -133,13 +133,18 @@ namespace Torritix.DordeTor.Client.Utilities
         public static string CompressFile(string filePath, string rootDir)
         {
             // The timestamp has one-second resolution, so two calls in the same second open the
-            // same package.
+            // same package, and a part of the same name is replaced.
             var packageFullPath = rootDir + "\\CustomerUpload_" + DateTime.Now.ToString(@"yyyyMMddHHmmss") + ".zip";
             using (var package = Package.Open(packageFullPath.ToSafeFileName(), FileMode.OpenOrCreate))
             {
                 Uri uriString = new Uri(System.IO.Path.GetFileName(filePath.Replace(' ', '_')), UriKind.Relative);
                 string contentType = GetContentType(filePath);
-                var packagePart = package.CreatePart(PackUriHelper.CreatePartUri(uriString), contentType, CompressionOption.Maximum);
+                Uri partUri = PackUriHelper.CreatePartUri(uriString);
+                if (package.PartExists(partUri))
+                {
+                    package.DeletePart(partUri);
+                }
+                var packagePart = package.CreatePart(partUri, contentType, CompressionOption.Maximum);
                 byte[] file = FileUtility.GetByteStream(filePath);
                 packagePart.GetStream().Write(file, 0, file.Length);
             }
@@ -186,7 +191,7 @@ namespace Torritix.DordeTor.Client.Utilities
         public static bool ExtractToDirectory(string sourceArchiveFileName, string destinationDirectoryName)
         {
             if (string.IsNullOrEmpty(destinationDirectoryName)
-                || destinationDirectoryName.IndexOfAny(Path.GetInvalidPathChars()) > 0)
+                || destinationDirectoryName.IndexOfAny(Path.GetInvalidPathChars()) >= 0)
                 return false;
 
             ZipFile.ExtractToDirectory(sourceArchiveFileName, destinationDirectoryName);

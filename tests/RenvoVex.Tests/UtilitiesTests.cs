@@ -35,6 +35,9 @@ namespace Torritix.DordeTor.Client.Tests
                 + "<Settings xmlns=\"urn:agent\"><Name>soap</Name><Count>7</Count></Settings></s:Body></s:Envelope>";
             Assert.True(soap.TryParseSoapEnvelope(out Settings fromSoap));
             Assert.Equal("soap", fromSoap.Name);
+            Assert.True(("<s:Envelope xmlns:s='http://schemas.xmlsoap.org/soap/envelope/'><s:Body>"
+                + "<a:Settings xmlns:a='urn:agent'><a:Name>soap</a:Name><a:Count>7</a:Count></a:Settings></s:Body></s:Envelope>").TryParseSoapEnvelope(out Settings prefixed));
+            Assert.Equal(7, prefixed.Count);
             Assert.False("<s:Envelope xmlns:s='urn:other' />".TryParseSoapEnvelope(out Settings _));
             Assert.Equal("<a><b /></a>", XmlExtensions.RemoveXmlNamespaces("<a xmlns='urn:x'><b xmlns:p=\"urn:y\" /></a>"));
         }
@@ -92,6 +95,9 @@ namespace Torritix.DordeTor.Client.Tests
             Assert.Equal("Install", fallback.GetLocalValue("Title"));
             Assert.Equal("2", fallback.GetLocalValue("Count"));
             Assert.Equal(string.Empty, fallback.GetLocalValue("Missing"));
+
+            File.WriteAllText(Path.Combine(resource, "en-US", "Other.json"), "{\"Title\":\"Other\"}");
+            Assert.Equal("Other", JsonResourseManagerHelper.GetJsonResourseManager("en-US", "Other.json").GetLocalValue("Title"));
         }
 
         [Fact]
