@@ -38,9 +38,8 @@ namespace Torritix.DordeTor.Client.DownloadManager
             catch (System.Exception ex)
             {
                 logger.Error($"Exception occurred while generating hash tag for ServiceTag {ex.Message}");
-                // On failure this returns the raw service tag, not a GUID, so callers can receive
-                // either form.
-                return serviceTag;
+                // On failure this returns empty, as when no tag is found, and never the raw service tag.
+                return string.Empty;
             }
 
         }
