@@ -34,7 +34,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
                 appViewModel.SetInitialInformation(e.Args);
 
                 ResourceDictionary resourceDictionary = new ResourceDictionary();
-                if (InstallerConstants.CurrentPlatform == Utility.Platform.aa)
+                if (InstallerConstants.CurrentPlatform == Utility.Platform.Alienware)
                 {
                     resourceDictionary.Source = new Uri("/RenvoVex;component\\Styles\\CyberelStyles.xaml", UriKind.RelativeOrAbsolute);
                 }
@@ -85,8 +85,8 @@ namespace Torritix.DordeTor.Client.RenvoVex
             Logger.Error($"Unhandled Exception Message {exception?.Message}. Exiting Application with return code: {AutoUpdateConstants.ExitCode.error}");
             Logger.Debug($"Unhandled Exception StackTrace {exception?.StackTrace}.");
             // Environment.Exit ends the process at once, so OnExit does not run and the process
-            // returns 6.
-            Environment.Exit(6);
+            // returns the error code.
+            Environment.Exit((int)AutoUpdateConstants.ExitCode.error);
         }
     }
 }

@@ -113,7 +113,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
         {
             try
             {
-                using ServiceController sc = new ServiceController("DordeTorAgent");
+                using ServiceController sc = new ServiceController(InstallerConstants.DordeTorServiceName);
                 if (isEsupport)
                 {
                     TimeSpan timeout = TimeSpan.FromMilliseconds(10000);
@@ -160,7 +160,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
         /// </summary>
         private void CheckStartTypeAndStartService (ServiceController sc)
         {
-            const string serviceName = "DordeTorAgent";
+            const string serviceName = InstallerConstants.DordeTorServiceName;
             #pragma warning disable CA1416
             // The service name is a constant, so building the WQL string by concatenation takes no
             // outside input.
@@ -175,9 +175,9 @@ namespace Torritix.DordeTor.Client.RenvoVex
                 {
                     using var searcher = new ManagementObjectSearcher(query);
                     using ManagementObjectCollection services = searcher.Get();
-                    foreach (var o in services.OfType<ManagementObject>())
+                    foreach (var service in services.OfType<ManagementObject>())
                     {
-                        if (o["StartMode"].ToString() == "Disabled")
+                        if (service["StartMode"].ToString() == "Disabled")
                         {
                             isServiceStartTypeChanged = false;
                         }
@@ -226,14 +226,14 @@ namespace Torritix.DordeTor.Client.RenvoVex
             }
             else if(InstallerUtility.CheckFullVersionInstalled())
             {
-                string[] productVersionQFEComt = productVersion.Split(new[] { '.' });
+                string[] productVersionParts = productVersion.Split(new[] { '.' });
 
-                if (productVersionQFEComt.Length == 4)
+                if (productVersionParts.Length == 4)
                 {
-                    productVersionQFEComt[3] = Convert.ToString(Convert.ToInt32(productVersionQFEComt[3])+1);
+                    productVersionParts[3] = Convert.ToString(Convert.ToInt32(productVersionParts[3])+1);
                 } 
 
-                productVersion = string.Join(".", productVersionQFEComt);
+                productVersion = string.Join(".", productVersionParts);
                 InstallerConstants.IsUpgrade = true;
             }
             return productVersion;
@@ -257,7 +257,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
         {
             try
             {
-                using ServiceController sc = new ServiceController("DordeTorAgent");
+                using ServiceController sc = new ServiceController(InstallerConstants.DordeTorServiceName);
                 TimeSpan timeout = TimeSpan.FromMilliseconds(60000);
                 if (sc.Status.Equals(ServiceControllerStatus.Running))
                 {
@@ -272,7 +272,7 @@ namespace Torritix.DordeTor.Client.RenvoVex
             }
             catch (Exception ex)
             {
-                Logger.Error($"Error occurred while processing StartServiceIfRequired: {ex.Message}");
+                Logger.Error($"Error occurred while processing RestartService: {ex.Message}");
             }
         }
     }

@@ -75,7 +75,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
 
             try
             {
-                string appPreferences = RegistryUtility.GetPropertyValue(ERegistryKey.Version.ToString(), null);
+                string installedAgentVersion = RegistryUtility.GetPropertyValue(ERegistryKey.Version.ToString(), null);
                 string projectType = RegistryUtility.GetPropertyValue(ERegistryKey.ProjectType.ToString(), null);
                 // An empty or whitespace registry value falls back to the built-in project type
                 // constant.
@@ -87,7 +87,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.AutoUpgradeHelper
                 Logger.Info("Checking for availability of any Higher Version; ProjectType " + projectType);
                 // Each step depends on the one before: find a newer product, download it, check
                 // its hash, then install. Any failure skips the rest and leaves result false.
-                if (AutoUpdate.CheckAndGetAvailableProduct(installedVersion, projectType, appPreferences))
+                if (AutoUpdate.CheckAndGetAvailableProduct(installedVersion, projectType, installedAgentVersion))
                 {
                     if (RenvoVexPackage.DownloadDordeTorAgent(AutoUpdateConstants.ProductToBeInstalled.DownloadPathURL))
                     {

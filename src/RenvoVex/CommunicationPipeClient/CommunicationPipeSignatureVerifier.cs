@@ -67,7 +67,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
                 uint clientProcessId = 0;
                 // An invalid handle is passed as IntPtr.Zero, for which the lookup fails and the
                 // default code stands.
-                if (GetNamedPipeClientProcessId(pipeServer.SafePipeHandle.IsInvalid ? IntPtr.Zero : (IntPtr)pipeServer.SafePipeHandle.DangerousGetHandle(), out clientProcessId))
+                if (GetNamedPipeClientProcessId(pipeServer.SafePipeHandle.IsInvalid ? IntPtr.Zero : pipeServer.SafePipeHandle.DangerousGetHandle(), out clientProcessId))
                 {
                     // The OS returns the process id as uint; it is narrowed to int for the
                     // certificate check.
@@ -102,7 +102,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
                 uint serverProcessId = 0;
                 // Asks the OS for the id of the process at the server end of this client
                 // connection.
-                if (GetNamedPipeServerProcessId(pipeStream.SafePipeHandle.IsInvalid ? IntPtr.Zero : (IntPtr)pipeStream.SafePipeHandle.DangerousGetHandle(), out serverProcessId))
+                if (GetNamedPipeServerProcessId(pipeStream.SafePipeHandle.IsInvalid ? IntPtr.Zero : pipeStream.SafePipeHandle.DangerousGetHandle(), out serverProcessId))
                 {
                     returnCode = _certificateUtilityExtn.IsProcessSignedByTorritix((int)serverProcessId);
                 }
@@ -126,7 +126,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
             try
             {
                 uint clientProcessId = 0;
-                if (GetNamedPipeClientProcessId(pipeServer.SafePipeHandle.IsInvalid ? IntPtr.Zero : (IntPtr)pipeServer.SafePipeHandle.DangerousGetHandle(), out clientProcessId))
+                if (GetNamedPipeClientProcessId(pipeServer.SafePipeHandle.IsInvalid ? IntPtr.Zero : pipeServer.SafePipeHandle.DangerousGetHandle(), out clientProcessId))
                 {
                     // True only when the client's executable path equals
                     // Windows\syswow64\msiexec.exe, ignoring case and surrounding whitespace. An
@@ -149,14 +149,14 @@ namespace Torritix.DordeTor.Client.RenvoVex.CommunicationPipeClient
         /// <param name="Pipe">
         /// The pipe.
         /// </param>
-        /// <param name="ClientProcessId">
-        /// The client process id.
+        /// <param name="ServerProcessId">
+        /// The server process id.
         /// </param>
         /// <returns>
         /// The <see cref="bool"/>.
         /// </returns>
         [DllImport("kernel32.dll", SetLastError = true)]
-        internal static extern bool GetNamedPipeServerProcessId(IntPtr Pipe, out uint ClientProcessId);
+        internal static extern bool GetNamedPipeServerProcessId(IntPtr Pipe, out uint ServerProcessId);
 
         /// <summary>
         /// The get named pipe client process id.

@@ -43,7 +43,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.Controls
             {
                 // Setting Handled rejects the typed text, so the port box takes only digits: "7"
                 // is accepted, while "7a" or "-" is dropped.
-                e.Handled = IsTextNumeric(e.Text);
+                e.Handled = IsTextNonNumeric(e.Text);
             }
             catch (Exception ex)
             {
@@ -56,7 +56,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.Controls
         /// </summary>
         /// <param name="str">The text entered by User.</param>
         /// <returns>true if the entered text contains a non-numeric character, otherwise false</returns>
-        private static bool IsTextNumeric(string str)
+        private static bool IsTextNonNumeric(string str)
         {
             // Matches any single character outside 0-9, so true means the text holds a non-digit
             // and must be rejected.

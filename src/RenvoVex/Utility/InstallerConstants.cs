@@ -23,7 +23,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
         public const string Release = nameof(Release);
         public static Proxy ManualProxy { get; set; }
         public static EProcessArgument ProcessArgs { get; set; } = EProcessArgument.noargument;
-        public static Platform CurrentPlatform { get; set; } = Platform.dsc;
+        public static Platform CurrentPlatform { get; set; } = Platform.Torritix;
         public static string FtpServerPath { get; set; } = "https://downloads.vendor.example/serviceability/catalog";
         public static bool IsRestartRequired { get; set; } = false;
         public static readonly IEnumerable<string> SupportedLanguages = new List<string>()

@@ -474,15 +474,15 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
         {
             try
             {
-                string ServiceTag = ExtensionUtility.GetServiceTag();
-                if (string.IsNullOrEmpty(ServiceTag))
+                string serviceTag = ExtensionUtility.GetServiceTag();
+                if (string.IsNullOrEmpty(serviceTag))
                 {
                     Logger.Error("Service tag is null returning from here");
                     return Defaultkey;
                 }
-                EncryptionDecryption EncryptionDecryption = new EncryptionDecryption();
+                EncryptionDecryption encryptionDecryption = new EncryptionDecryption();
 
-                string guid = EncryptionDecryption.GenerateGuid(ServiceTag);
+                string guid = encryptionDecryption.GenerateGuid(serviceTag);
 
                 return string.IsNullOrEmpty(guid) ? Defaultkey : guid + "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789".Substring(0, 32 - guid.Length);
             }

@@ -109,9 +109,9 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
                         Response = null
                     };
 
-                    JavaScriptSerializer serializeUserInfo = new JavaScriptSerializer();
+                    JavaScriptSerializer serializer = new JavaScriptSerializer();
                     Logger.Info("Namepipe client request: " + methodName);
-                    response = pipeHelper.SendRequest(serializeUserInfo.Serialize(request).ToString());
+                    response = pipeHelper.SendRequest(serializer.Serialize(request));
                     Logger.Info("Request status: " + (string.IsNullOrEmpty(response) ? "empty response" : "response received"));
                 }
                 catch

@@ -5,9 +5,7 @@ namespace Torritix.DordeTor.Client.RenvoVex.Utility
     /// </summary>
     public enum Platform
     {
-        dsc,
-        Torritix = dsc,
-        aa,
-        Alienware = aa
+        Torritix,
+        Alienware
     }
 }

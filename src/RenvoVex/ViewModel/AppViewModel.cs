@@ -112,8 +112,8 @@ namespace Torritix.DordeTor.Client.RenvoVex.ViewModel
             try
             {
                 //Get system information from WMI by querying Win32_ComputerSystemProduct, Win32_ComputerSystem
-                var windowsManagementClasses = new List<string>() { "OEMStringArray", "Manufacturer" };
-                var systemInformation = _installerUtility.GetSystemComponents(windowsManagementClasses);
+                var systemPropertyNames = new List<string>() { "OEMStringArray", "Manufacturer" };
+                var systemInformation = _installerUtility.GetSystemComponents(systemPropertyNames);
                 // This check catches an empty result only. A null result makes the comparison
                 // false and carries on.
                 if (systemInformation?.Count < 1)
