@@ -128,14 +128,14 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
         public bool CheckAndGetAvailableProduct(string installedVersion, string ProjectType, string PropertyValue)
         {
             Logger.Info("CheckAndGetAvailableProduct | " + ProjectType + " | " + installedVersion + ".");
-            IDordeTorAgentCatalogFileReader _dordeTorAgentCatalogFileReader = new DordeTorAgentCatalogFileReader();
+            IDordeTorAgentCatalogFileReader catalogFileReader = new DordeTorAgentCatalogFileReader();
             try
             {
                 // The product list is read from the catalog once and then cached in static state.
                 // Later calls reuse it even when ProjectType differs.
                 if (AutoUpdateConstants.productArray == null)
                 {
-                    AutoUpdateConstants.productArray = _dordeTorAgentCatalogFileReader.GetProductsDetailFromCatalogFile(AutoUpdateConstants.LocalCatlogExtractPath, ProjectType);
+                    AutoUpdateConstants.productArray = catalogFileReader.GetProductsDetailFromCatalogFile(AutoUpdateConstants.LocalCatlogExtractPath, ProjectType);
                 }
 
                 string[] installedVersionArray = installedVersion.Split(new char[] { '.' });
@@ -371,7 +371,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
             {
                 Logger.Info("Checking for any SA upgrade..");
 
-                bool isDownloaded = AutoUpdateWrapper.CheckandCreateDirectory(DownloadManagerConstant.TemporaryDownloadPath, true);
+                bool isDirectoryCreated = AutoUpdateWrapper.CheckandCreateDirectory(DownloadManagerConstant.TemporaryDownloadPath, true);
 
                 // A junction directory is refused, so nothing is written through the redirect. The
                 // exit code is still set to error.
@@ -385,7 +385,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                 // The steps short-circuit in order: create the temp folder, download the catalog,
                 // extract it, then check for a product.
                 return (!isJunctionDirectory)
-                    && isDownloaded
+                    && isDirectoryCreated
                     && DownloadCatalogFile(AutoUpdateConstants.FtpServerDownloadPath, EBaseLocation.Temp, AutoUpdateConstants.DownloadCatalogPartialPath, proxy)
                     && DeCompressCabFile(AutoUpdateConstants.LocalCatlogDownloadPath, DownloadManagerConstant.TemporaryDownloadPath)
                     && CheckAndGetAvailableProduct(installedVersion, ProjectType, PropertyValue);
@@ -465,7 +465,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
             {
                 string url = null;
                 bool isDownloaded = false;
-                var proxyAddr = ProxyUtility.ConvertProxyToWebProxy(proxy);
+                var webProxy = ProxyUtility.ConvertProxyToWebProxy(proxy);
 
                 string localDownloadCabFilePath = Path.Combine(DownloadManagerConstant.DordeTorProgramDataDirectory, @"Downloads", "Config");
                 Logger.Info("Local download path for feature elevation : " + localDownloadCabFilePath);
@@ -490,7 +490,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                     Logger.Info("Download url for feature elevation : " + url);
                     // The local path is the Config folder itself. Extraction uses its parent folder,
                     // Downloads.
-                    isDownloaded = AutoUpdateWrapper.DownLoad(url, EBaseLocation.ProgramData, localDownloadCabFilePath, proxyAddr, _certificateUtility) &&
+                    isDownloaded = AutoUpdateWrapper.DownLoad(url, EBaseLocation.ProgramData, localDownloadCabFilePath, webProxy, _certificateUtility) &&
                         DeCompressCabFile(localDownloadCabFilePath, Path.GetDirectoryName(localDownloadCabFilePath));
                     if (!isDownloaded)
                     {

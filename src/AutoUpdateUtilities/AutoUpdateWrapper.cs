@@ -80,7 +80,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                 bool success = false;
                 // The download completes on a callback, so this event turns it into a blocking
                 // call for the caller.
-                using AutoResetEvent autoResetEventForCatalog = new AutoResetEvent(false);
+                using AutoResetEvent downloadCompletedEvent = new AutoResetEvent(false);
 
                 downloadManager.DownloadCompleted += (object sender, ProgressEventArgs args) =>
                 {
@@ -98,13 +98,13 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                         AutoUpdateConstants.ExitCodeReturned = AutoUpdateConstants.ExitCode.cabdownloadFailed;
                         success = false;
                     }
-                    autoResetEventForCatalog.Set();
+                    downloadCompletedEvent.Set();
                 };
 
                 downloadManager.DownLoad(url, baseLocation, outputFile, proxy);
                 // Waits with no timeout, so this call blocks until the DownloadCompleted handler
                 // runs; if the handler never fires, the caller hangs.
-                autoResetEventForCatalog.WaitOne();
+                downloadCompletedEvent.WaitOne();
 
                 // Read only after WaitOne, so it holds the value the handler set before
                 // signalling.
@@ -113,7 +113,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
             }
             catch (Exception e)
             {
-                Logger.Error("Exception Occurred while Decompressing " + e.Message);
+                Logger.Error("Exception Occurred while Downloading " + e.Message);
                 AutoUpdateConstants.ExitCodeReturned = AutoUpdateConstants.ExitCode.cabdownloadFailed;
                 return false;
             }

@@ -24,9 +24,6 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
         /// </summary>
         public DordeTorAgentConfiguration Read(string configFilePath)
         {
-			
-            string txtPath = configFilePath;
-
             // Null or empty input yields null rather than an exception.
             if (string.IsNullOrEmpty(configFilePath))
             {
@@ -35,7 +32,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
 
             // Ensures the folder exists; the file check that follows still returns null when no
             // file is present.
-            DirectoryUtility.CreateDirectory(txtPath);
+            DirectoryUtility.CreateDirectory(configFilePath);
 
             string configurationFilePath = Path.Combine(configFilePath, AutoUpdateConstants.ConfigurationFileName);
             if (!File.Exists(configurationFilePath) || !configurationFilePath.IsValidFilePath())
@@ -59,8 +56,7 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
                         using (StreamReader reader = new StreamReader(File.OpenRead(configurationFilePath)))
                         {
                             XmlSerializer serializer = new XmlSerializer(typeof(DordeTorAgentConfiguration));
-                            DordeTorAgentConfiguration configuration = (DordeTorAgentConfiguration)serializer.Deserialize(reader);
-                            return configuration;
+                            return (DordeTorAgentConfiguration)serializer.Deserialize(reader);
                         }
                     }
                     finally

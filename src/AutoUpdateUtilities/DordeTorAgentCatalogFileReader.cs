@@ -24,13 +24,13 @@ namespace Torritix.DordeTor.Client.AutoUpdateUtilities
         public SoftwareBundleProduct[] GetProductsDetailFromCatalogFile(string fileName, string ProjectType)
         {
 
-            TorritixSoftwareBundle _torritixSoftwareBundles = ReadDordeTorAgentSoftwareBundle(fileName);
+            TorritixSoftwareBundle softwareBundle = ReadDordeTorAgentSoftwareBundle(fileName);
            // Case-insensitive match on the commercial project type; any other value, including
            // null, selects the consumer products.
            if(string.Equals(ProjectType,EProjectType.Commercial.ToString(), StringComparison.InvariantCultureIgnoreCase))
-                return _torritixSoftwareBundles.CommercialProducts;
+                return softwareBundle.CommercialProducts;
             else
-                return _torritixSoftwareBundles.ConsumerProducts;
+                return softwareBundle.ConsumerProducts;
         }
 
     }

@@ -5,7 +5,7 @@ namespace Torritix.DordeTor.Client.DownloadManager
     public sealed class ProgressEventArgs : EventArgs
     {
         /// <summary>
-        /// Not set or read by the code shown; only Status and Message are read.
+        /// Set while the download runs; the callers read only Status and Message.
         /// </summary>
         public int ProgressPercentage { get; set; }
 

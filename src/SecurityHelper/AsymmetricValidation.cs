@@ -17,9 +17,9 @@ namespace Torritix.DordeTor.Client.SecurityHelper
         /// Encrypt data using publicKey given in string format. This key is compressed by DBUtilSecurity.CreateAndStorePublicAndPrivateKeys and returned as string.
         /// </summary>
         /// <param name="key"></param>
-        /// <param name="cipherText"></param>
+        /// <param name="plainText"></param>
         /// <returns></returns>
-        public static string EncryptDataInString(string key, string cipherText)
+        public static string EncryptDataInString(string key, string plainText)
         {
             try
             {
@@ -27,7 +27,7 @@ namespace Torritix.DordeTor.Client.SecurityHelper
                 int keySize;
                 string publicKeyXml = GetKeyFromEncryptionString(key, out keySize);
 
-                return Convert.ToBase64String(EncryptDataInBytes(Encoding.UTF8.GetBytes(cipherText), keySize, publicKeyXml));
+                return Convert.ToBase64String(EncryptDataInBytes(Encoding.UTF8.GetBytes(plainText), keySize, publicKeyXml));
             }
             catch (Exception ex)
             {
@@ -102,7 +102,7 @@ namespace Torritix.DordeTor.Client.SecurityHelper
         {
             try
             {
-                byte[] plainTextBytes = Encoding.UTF8.GetBytes(randomValidationValue.ToString());
+                byte[] plainTextBytes = Encoding.UTF8.GetBytes(randomValidationValue);
 
                 //Extract xml string, keysize and public and private key xml separately.
                 int keySize;
@@ -241,16 +241,16 @@ namespace Torritix.DordeTor.Client.SecurityHelper
         /// </summary>
         /// <param name="cipherTextToDecrypt"></param>
         /// <param name="rsaKeyXmlString"></param>
-        /// <param name="useOeapPadding"></param>
+        /// <param name="useOaepPadding"></param>
         /// <returns></returns>
-        public static string DecryptUsingRSAKey(byte[] cipherTextToDecrypt, string rsaKeyXmlString, bool useOeapPadding)
+        public static string DecryptUsingRSAKey(byte[] cipherTextToDecrypt, string rsaKeyXmlString, bool useOaepPadding)
         {
             try
             {
-                using (RSACryptoServiceProvider RSA = new RSACryptoServiceProvider(2048))
+                using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(2048))
                 {
-                    RSA.FromXmlString(rsaKeyXmlString);
-                    byte[] plainText = RSA.Decrypt(cipherTextToDecrypt, useOeapPadding);
+                    rsa.FromXmlString(rsaKeyXmlString);
+                    byte[] plainText = rsa.Decrypt(cipherTextToDecrypt, useOaepPadding);
                     return Encoding.UTF8.GetString(plainText);
                 }
             }

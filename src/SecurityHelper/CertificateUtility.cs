@@ -370,8 +370,8 @@ namespace Torritix.DordeTor.Client.SecurityHelper
             {
                 // The name is read from the certificate embedded in the file's signature, and a
                 // file with no signature throws here.
-                X509Certificate2 certificate2 = new(X509Certificate.CreateFromSignedFile(filePath));
-                string certificateCommonName = certificate2.GetNameInfo(X509NameType.SimpleName, false);
+                X509Certificate2 signerCertificate = new(X509Certificate.CreateFromSignedFile(filePath));
+                string certificateCommonName = signerCertificate.GetNameInfo(X509NameType.SimpleName, false);
 
                 foreach (string certificateSubject in certificateSubjectCollection)
                 {
@@ -452,7 +452,7 @@ namespace Torritix.DordeTor.Client.SecurityHelper
         /// </summary>
         private static bool IsCDPExtensionExists(X509Certificate2 certificate)
         {
-            bool cdpInsecureLocationFound = false;
+            bool cdpExtensionFound = false;
             try
             {
                 X509ExtensionEnumerator enumerator = certificate.Extensions.GetEnumerator();
@@ -462,11 +462,11 @@ namespace Torritix.DordeTor.Client.SecurityHelper
                     // The extension is identified by its OID friendly name, not by the OID value.
                     if (extension != null && extension.Oid != null && extension.Oid.FriendlyName != null && extension.Oid.FriendlyName.Equals("CRL Distribution Points", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        cdpInsecureLocationFound = true;
+                        cdpExtensionFound = true;
                         break;
                     }
                 }
-                return cdpInsecureLocationFound;
+                return cdpExtensionFound;
             }
             catch
             {

@@ -224,9 +224,9 @@ namespace Torritix.DordeTor.Client.SecurityHelper
 
                 // Compute a new hash
                 byte[] newlyCalculatedHash;
-                using (SHA1 cSHA1 = SHA1.Create())
+                using (SHA1 sha1 = SHA1.Create())
                 {
-                    newlyCalculatedHash = cSHA1.ComputeHash(crypted);
+                    newlyCalculatedHash = sha1.ComputeHash(crypted);
                 }
 
                 // And compare it with our original result to make sure the encrypted block has not been tampered with (and somehow passes the Symmetric Key validation)
@@ -294,8 +294,8 @@ namespace Torritix.DordeTor.Client.SecurityHelper
                 return string.Empty;
             }
 
-            byte[] tableHash = Encoding.UTF8.GetBytes(value);
-            return BitConverter.ToString(CalculatedHash(tableHash), 0, Math.Min(tableHash.Length + 1, SHA256HashLength));
+            byte[] valueBytes = Encoding.UTF8.GetBytes(value);
+            return BitConverter.ToString(CalculatedHash(valueBytes), 0, Math.Min(valueBytes.Length + 1, SHA256HashLength));
         }
 
         /// <summary>
@@ -404,9 +404,9 @@ namespace Torritix.DordeTor.Client.SecurityHelper
         private static byte[] CalculatedHash(byte[] encryptedBlock)
         {
             byte[] hash;
-            using (SHA256 cSHA = SHA256.Create())
+            using (SHA256 sha256 = SHA256.Create())
             {
-                hash = cSHA.ComputeHash(encryptedBlock);
+                hash = sha256.ComputeHash(encryptedBlock);
             }
             return hash;
         }

@@ -9,13 +9,13 @@ namespace Torritix.DordeTor.Client.Utilities
     {
         public static WebProxy ConvertProxyToWebProxy(Proxy proxy)
         {
-            // A ProxyOption of zero means no proxy, and null is returned.
-            if (proxy is null || proxy.ProxyOption == 0)
+            // A Direct ProxyOption means no proxy, and null is returned.
+            if (proxy is null || proxy.ProxyOption == EProxyOption.Direct)
             {
                 return null;
             }
 
-            var staFragment = proxy.ProxyAddress;
+            var proxyAddress = proxy.ProxyAddress;
             var portNumber = proxy.ProxyPort;
 
             var domain = ExtensionUtility.GetProxyDomain(proxy.ProxyDomain);
@@ -38,13 +38,12 @@ namespace Torritix.DordeTor.Client.Utilities
                         ExtensionUtility.SecureStrToString(password), domain);
             }
 
-            if (staFragment != null && !staFragment.StartsWith("http://"))
+            if (proxyAddress != null && !proxyAddress.StartsWith("http://"))
             {
-                staFragment = "http://" + ExtensionUtility.ToDecodedString(staFragment);
+                proxyAddress = "http://" + ExtensionUtility.ToDecodedString(proxyAddress);
             }
 
-            var proxyObj = new WebProxy($"{staFragment}:{portNumber}", false, null, netCredential);
-            return proxyObj;
+            return new WebProxy($"{proxyAddress}:{portNumber}", false, null, netCredential);
         }
     }
 }

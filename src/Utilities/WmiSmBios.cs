@@ -158,15 +158,7 @@ namespace Torritix.DordeTor.Client.Utilities
                 // A one-byte field holds the index of a string in the structure's string set, not
                 // the value itself.
                 var stringIndex = structure.Header[offset];
-                var returnVal = (string)System.Convert.ChangeType(structure.GetStringByIndex(stringIndex), typeof(string));
-                if (returnVal != null)
-                {
-                    return returnVal;
-                }
-                else
-                {
-                    return null;
-                }
+                return structure.GetStringByIndex(stringIndex);
             }
             throw new Exception("Length not of byte, fetching string failed");
         }
