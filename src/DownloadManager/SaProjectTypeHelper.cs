@@ -19,12 +19,10 @@ namespace Torritix.DordeTor.Client.DownloadManager
         /// </summary>
         public string GetInstallId()
         {
-            string serviceTag = string.Empty;
-
             try
             {
                 logger.Debug("Getting ServiceTag HashValue");
-                serviceTag = ExtensionUtility.GetServiceTag();
+                string serviceTag = ExtensionUtility.GetServiceTag();
 
                 if (string.IsNullOrEmpty(serviceTag))
                 {
